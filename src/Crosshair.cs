@@ -1,0 +1,6 @@
+namespace project_w
+{
+    public class Crosshair : Sprite
+    {
+    }
+}
