@@ -75,16 +75,18 @@ namespace Microsoft.Xna.Framework.Graphics
         /// <summary>Stretches the texture over the rectangle, each channel scaled by the colour's.</summary>
         public void Draw(Texture2D texture, Rectangle destination, Color color)
         {
-            ImageAttributes tint = new ImageAttributes();
-            tint.SetColorMatrix(new ColorMatrix
+            using (ImageAttributes tint = new ImageAttributes())
             {
-                Matrix00 = color.value.R / 255f,
-                Matrix11 = color.value.G / 255f,
-                Matrix22 = color.value.B / 255f,
-                Matrix33 = color.value.A / 255f
-            });
-            g.DrawImage(texture.bitmap, new System.Drawing.Rectangle(destination.X, destination.Y, destination.Width, destination.Height),
-                0, 0, texture.Width, texture.Height, GraphicsUnit.Pixel, tint);
+                tint.SetColorMatrix(new ColorMatrix
+                {
+                    Matrix00 = color.value.R / 255f,
+                    Matrix11 = color.value.G / 255f,
+                    Matrix22 = color.value.B / 255f,
+                    Matrix33 = color.value.A / 255f
+                });
+                g.DrawImage(texture.bitmap, new System.Drawing.Rectangle(destination.X, destination.Y, destination.Width, destination.Height),
+                    0, 0, texture.Width, texture.Height, GraphicsUnit.Pixel, tint);
+            }
         }
 
         public void DrawString(SpriteFont spriteFont, string text, Vector2 position, Color color)
