@@ -37,33 +37,27 @@ namespace project_w
             this.statusLabel = new System.Windows.Forms.Label();
             this.hostTimer = new System.Windows.Forms.Timer(this.components);
             this.joinTimer = new System.Windows.Forms.Timer(this.components);
-            this.SuspendLayout();
             this.nameBox.Location = new System.Drawing.Point(12, 12);
             this.nameBox.Name = "nameBox";
             this.nameBox.Size = new System.Drawing.Size(246, 20);
-            this.nameBox.TabIndex = 0;
             this.nameBox.Text = "Player";
             this.addressBox.Location = new System.Drawing.Point(12, 38);
             this.addressBox.Name = "addressBox";
             this.addressBox.Size = new System.Drawing.Size(246, 20);
-            this.addressBox.TabIndex = 1;
             this.addressBox.Text = "localhost";
             this.hostButton.Location = new System.Drawing.Point(12, 70);
             this.hostButton.Name = "hostButton";
             this.hostButton.Size = new System.Drawing.Size(75, 23);
-            this.hostButton.TabIndex = 2;
             this.hostButton.Text = "Host";
             this.hostButton.Click += new System.EventHandler(this.hostButton_Click);
             this.joinButton.Location = new System.Drawing.Point(97, 70);
             this.joinButton.Name = "joinButton";
             this.joinButton.Size = new System.Drawing.Size(75, 23);
-            this.joinButton.TabIndex = 3;
             this.joinButton.Text = "Join";
             this.joinButton.Click += new System.EventHandler(this.joinButton_Click);
             this.practiceButton.Location = new System.Drawing.Point(182, 70);
             this.practiceButton.Name = "practiceButton";
             this.practiceButton.Size = new System.Drawing.Size(75, 23);
-            this.practiceButton.TabIndex = 4;
             this.practiceButton.Text = "Practice";
             this.practiceButton.Click += new System.EventHandler(this.practiceButton_Click);
             this.statusLabel.Location = new System.Drawing.Point(12, 104);
@@ -83,11 +77,8 @@ namespace project_w
             this.Controls.Add(this.statusLabel);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
             this.Location = new System.Drawing.Point(820, 0);
-            this.Name = "Form1";
             this.StartPosition = System.Windows.Forms.FormStartPosition.Manual;
             this.Text = "Lobby";
-            this.ResumeLayout(false);
-            this.PerformLayout();
         }
 
         #endregion
