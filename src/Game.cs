@@ -356,12 +356,16 @@ namespace project_w
                 if (playerOne.rec.Intersects(fb2[i].rec))
                 {
                     // The dealt flag limits each launch to one damage hit, even though the
-                    // rectangles may overlap for several frames.
+                    // rectangles may overlap for several frames. It is cleared once they part.
                     if (!Fireball.dealt[i])
                     {
                         playerOne.Life -= Fireball.damage;
                         Fireball.dealt[i] = true;
                     }
+                }
+                else
+                {
+                    Fireball.dealt[i] = false;
                 }
 
                 if (fb1[i].Live && (fb1[i].X > Game.WIDTH || fb1[i].X < 0 || fb1[i].Y < 0 || fb1[i].Y > Game.HEIGHT))

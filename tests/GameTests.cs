@@ -190,11 +190,11 @@ namespace Tests
                     netServer.SendMessage(om, connection, NetDeliveryMethod.ReliableOrdered);
         }
 
-        /// <summary>The other player's fireball on the local player, until it has hit.</summary>
-        void Burn()
+        /// <summary>The other player's fireball on the local player, until it has hit: live, or dead where it hit.</summary>
+        void Burn(bool live = true)
         {
             State other = new State();
-            other.live[0] = true;
+            other.live[0] = live;
             other.fbX[0] = 400;
             other.fbY[0] = 450;
             Send(other, PacketType.PLAYER2);
@@ -361,10 +361,15 @@ namespace Tests
             State sent = null;
             for (int i = 0; i < 5; i++) sent = Step();
             Assert.Equal(90, sent.life);
+            // Once that launch is gone, the next from its slot hits again, as its sender shows a hit.
+            Send(new State(), PacketType.PLAYER2);
+            Thread.Sleep(200);
             // The life bar at (100, 530) is as wide as the life.
             Bitmap screen = game.Frame();
             Assert.Equal(Green, screen.GetPixel(189, 533));
             Assert.NotEqual(Green, screen.GetPixel(191, 533));
+            Burn(false);
+            Until(() => Step().life == 80);
         }
 
         [Fact]
