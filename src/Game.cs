@@ -328,8 +328,8 @@ namespace project_w
                     playerOne.Y = 100;
                 }
 
-                // Only the local player's life is reset here. The remote player's life is replaced
-                // by the next network read.
+                // The remote player's life is filled here too, so that its frame at 0 scores once;
+                // the next network read replaces it.
                 if (playerOne.Life <= 0)
                 {
                     playerOne.Life = 100;
@@ -339,6 +339,7 @@ namespace project_w
                 if (playerTwo.Life <= 0)
                 {
                     playerOne.Life = 100;
+                    playerTwo.Life = 100;
                     playerOne.Points += 1;
                 }
             }

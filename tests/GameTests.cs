@@ -386,6 +386,7 @@ namespace Tests
             Send(new State { life = 0 }, PacketType.PLAYER2);
             State sent = null;
             Until(() => (sent = Step()).points == 1);
+            Assert.Equal(1, Step().points);
             Assert.Equal(new[] { 400f, 450f }, new[] { sent.X, sent.Y });
             Assert.Equal(100, sent.life);
             Assert.False(sent.live[0]);
