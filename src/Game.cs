@@ -506,8 +506,7 @@ namespace project_w
 
             // The same message goes to every connection with ReliableOrdered delivery, so a peer
             // receives each frame's state in send order.
-            foreach (NetConnection nc in netServer.Connections)
-                netServer.SendMessage(om, nc, NetDeliveryMethod.ReliableOrdered);
+            netServer.SendToAll(om, NetDeliveryMethod.ReliableOrdered);
         }
 
         void ReadDataFromServer()

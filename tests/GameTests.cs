@@ -186,8 +186,7 @@ namespace Tests
             if (peer is NetClient client)
                 client.SendMessage(om, NetDeliveryMethod.ReliableOrdered);
             else
-                foreach (NetConnection connection in netServer.Connections)
-                    netServer.SendMessage(om, connection, NetDeliveryMethod.ReliableOrdered);
+                netServer.SendToAll(om, NetDeliveryMethod.ReliableOrdered);
         }
 
         /// <summary>The other player's fireball on the local player, until it has hit: live, or dead where it hit.</summary>

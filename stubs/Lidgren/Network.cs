@@ -114,9 +114,10 @@ namespace Lidgren.Network
             });
         }
 
-        public void SendMessage(NetOutgoingMessage message, NetConnection recipient, NetDeliveryMethod method)
+        public void SendToAll(NetOutgoingMessage message, NetDeliveryMethod method)
         {
-            recipient.Send(message);
+            foreach (NetConnection recipient in Connections)
+                recipient.Send(message);
         }
     }
 
