@@ -19,7 +19,7 @@ namespace project_w
         public static bool[] dealt = new bool[maxFb];
         public static SoundEffect sound;
 
-        public bool Live;
+        public bool Live, WasLive;
         public Vector2 Direction;
     }
 }

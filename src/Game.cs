@@ -268,19 +268,21 @@ namespace project_w
                 playerOne.Y = tp1.Y;
                 tp1.Live = false;
             }
-            if (tp2.Live)
+            if (tp2.Live && !tp2.WasLive)
             {
                 Teleport.sound.Play();
             }
+            tp2.WasLive = tp2.Live;
         }
         void UpdateFireball()
         {
             foreach (Fireball fB in fb2)
             {
-                if (fB.Live)
+                if (fB.Live && !fB.WasLive)
                 {
                     Fireball.sound.Play();
                 }
+                fB.WasLive = fB.Live;
             }
             foreach (Fireball fB in fb1)
             {

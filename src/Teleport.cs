@@ -10,6 +10,6 @@ namespace project_w
         public static int cd = 180;
         public static SoundEffect sound;
 
-        public bool Live;
+        public bool Live, WasLive;
     }
 }
