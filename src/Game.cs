@@ -62,7 +62,7 @@ namespace project_w
         float bg2Speed = 0.8f;
         float bgX, bg2X;
 
-        float floorBoundRatio;
+        float floorBoundRatio = 0.625f;
         int boundSum, boundDiff;
 
         public Game()
