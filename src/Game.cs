@@ -452,7 +452,7 @@ namespace project_w
 
         void UpdateRectangles()
         {
-            for (int i = 0; i < 5; i++)
+            for (int i = 0; i < Fireball.maxFb; i++)
             {
                 fb1[i].rec.X = (int)fb1[i].Position.X;
                 fb1[i].rec.Y = (int)fb1[i].Position.Y;
