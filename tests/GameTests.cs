@@ -95,7 +95,7 @@ namespace Tests
         }
     }
 
-    /// <summary>The jobs. The other player is a test peer that reads the game's frames and sends its own.</summary>
+    /// <summary>The other player is a test peer that reads the game's frames and sends its own.</summary>
     public class GameTests
     {
         static readonly Color Red = Color.FromArgb(0xe0, 0x20, 0x20), Blue = Color.FromArgb(0x20, 0x40, 0xe0);
