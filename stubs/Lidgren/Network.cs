@@ -92,12 +92,6 @@ namespace Lidgren.Network
 
         public NetServer(NetPeerConfiguration config) : base(config) { }
 
-        /// <summary>A copy, so that a player who joins meanwhile does not break a loop over it.</summary>
-        public List<NetConnection> Connections
-        {
-            get { lock (connections) return new List<NetConnection>(connections); }
-        }
-
         protected override void OnStart()
         {
             TcpListener listener = new TcpListener(IPAddress.Any, config.Port);
@@ -116,7 +110,10 @@ namespace Lidgren.Network
 
         public void SendToAll(NetOutgoingMessage message, NetDeliveryMethod method)
         {
-            foreach (NetConnection recipient in Connections)
+            // A copy, so that a player who joins meanwhile does not break the loop.
+            NetConnection[] recipients;
+            lock (connections) recipients = connections.ToArray();
+            foreach (NetConnection recipient in recipients)
                 recipient.Send(message);
         }
     }
